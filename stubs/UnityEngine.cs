@@ -340,11 +340,31 @@ namespace UnityEngine
         public static void Frame()
         {
             frame++;
-            Each(script => { if (!script.awake) { script.awake = true; script.Call("Awake"); } });
-            Each(script => { if (!script.started) { script.started = true; script.Call("Start"); } });
+            Each(script =>
+            {
+                if (!script.awake)
+                {
+                    script.awake = true;
+                    script.Call("Awake");
+                }
+            });
+            Each(script =>
+            {
+                if (!script.started)
+                {
+                    script.started = true;
+                    script.Call("Start");
+                }
+            });
             // Physics runs before Update, as in the engine, so a crash shows in the same frame.
             Collide();
-            Each(script => { if (script.started) { script.Call("Update"); } });
+            Each(script =>
+            {
+                if (script.started)
+                {
+                    script.Call("Update");
+                }
+            });
             foreach ((MonoBehaviour owner, IEnumerator routine, double resumeAt) entry in waiting.ToArray())
             {
                 // A destroyed object's coroutines stop with it.
