@@ -244,8 +244,14 @@ namespace UnityEngine
         public static Vector3 operator *(Quaternion q, Vector3 v)
         {
             // v + w t + u x t, where u is (x, y, z) and t is 2 (u x v).
-            Vector3 t = new Vector3(q.y * v.z - q.z * v.y, q.z * v.x - q.x * v.z, q.x * v.y - q.y * v.x) * 2;
-            return v + t * q.w + new Vector3(q.y * t.z - q.z * t.y, q.z * t.x - q.x * t.z, q.x * t.y - q.y * t.x);
+            Vector3 u = new Vector3(q.x, q.y, q.z);
+            Vector3 t = Cross(u, v) * 2;
+            return v + t * q.w + Cross(u, t);
+        }
+
+        static Vector3 Cross(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
     }
 
