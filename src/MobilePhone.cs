@@ -376,7 +376,10 @@ public class MobilePhone : MonoBehaviour
             }
             txtAnswerTime.text = answerTime.ToString();
             yield return new WaitForSeconds(1f);
-            answerTime -= 1;
+            if (!isAnswerTrue)
+            {
+                answerTime -= 1;
+            }
         }
     }
 }

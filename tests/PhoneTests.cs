@@ -25,6 +25,8 @@ public class PhoneTests : Play
         Assert.Equal(1, Count("sound: sms"));
         Assert.Equal("10", Label("txtAnswerTime"));
         Assert.Contains(Phone.imgMessage.spriteName, messages);
+        Run("wait 9");
+        Assert.Equal("1", Label("txtAnswerTime"));
 
         string reply = TypeReply();
         Assert.Equal(reply, Label("txtChatText"));
