@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Runs the on-screen phone. It queues random messages, times each reply and builds the typed
@@ -73,8 +72,6 @@ public class MobilePhone : MonoBehaviour
     /// it.
     /// </summary>
     private bool isAnswerTrue = false;
-
-    static Dictionary<string, int> qw;
 
     // Use this for initialization
     void Start()
