@@ -163,20 +163,18 @@ public class MobilePhone : MonoBehaviour
                         // wrong answer leaves the typed text in place for editing.
                         if (answerText == sendingText && !GameController.isGameOver)
                         {
-                            {
-                                print("dogru");
-                                txtReploy.text = string.Empty;
-                                imgMessage.spriteName = "transparent"; ;
-                                isAnswerTrue = true;
-                                sendingText = string.Empty;
-                                txtAnswerTime.text = string.Empty;
-                                // A correct send starts the next message cycle, the only restart
-                                // after the first one.
-                                StartCoroutine("SendMessage");
-                                sendSource.PlayOneShot(sendClip);
-                                isPhone = false;
-                                btnPhone.SetActive(false);
-                            }
+                            print("dogru");
+                            txtReploy.text = string.Empty;
+                            imgMessage.spriteName = "transparent";
+                            isAnswerTrue = true;
+                            sendingText = string.Empty;
+                            txtAnswerTime.text = string.Empty;
+                            // A correct send starts the next message cycle, the only restart
+                            // after the first one.
+                            StartCoroutine("SendMessage");
+                            sendSource.PlayOneShot(sendClip);
+                            isPhone = false;
+                            btnPhone.SetActive(false);
                         }
                     }
                     break;
@@ -184,8 +182,7 @@ public class MobilePhone : MonoBehaviour
                     {
                         if (sendingText.Length > 0)
                         {
-                            string tempString = sendingText.Substring(0, sendingText.Length - 1);
-                            sendingText = tempString;
+                            sendingText = sendingText.Substring(0, sendingText.Length - 1);
                             keyboardSource.PlayOneShot(keyboardClip);
                         }
                     }
@@ -249,7 +246,7 @@ public class MobilePhone : MonoBehaviour
         if (rndQ == 1)
         {
             // These names must match sprites in the atlas used by imgMessage.
-            imgMessage.spriteName = "haha"; ;
+            imgMessage.spriteName = "haha";
 
             if (rndW == 2)
             {
@@ -262,7 +259,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 2)
         {
-            imgMessage.spriteName = "lol"; ;
+            imgMessage.spriteName = "lol";
             if (rndW == 2)
             {
                 answerText = "haha";
@@ -274,7 +271,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 3)
         {
-            imgMessage.spriteName = "omfg"; ;
+            imgMessage.spriteName = "omfg";
             if (rndW == 2)
             {
                 answerText = "omgwtf";
@@ -286,7 +283,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 4)
         {
-            imgMessage.spriteName = "omg"; ;
+            imgMessage.spriteName = "omg";
             if (rndW == 2)
             {
                 answerText = "yolo";
@@ -298,7 +295,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 5)
         {
-            imgMessage.spriteName = "omgwtf"; ;
+            imgMessage.spriteName = "omgwtf";
             if (rndW == 2)
             {
                 answerText = "srsly";
@@ -310,7 +307,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 6)
         {
-            imgMessage.spriteName = "rofl"; ;
+            imgMessage.spriteName = "rofl";
             if (rndW == 2)
             {
                 answerText = "haha";
@@ -322,7 +319,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 7)
         {
-            imgMessage.spriteName = "srsly"; ;
+            imgMessage.spriteName = "srsly";
             if (rndW == 2)
             {
                 answerText = "omfg";
@@ -334,7 +331,7 @@ public class MobilePhone : MonoBehaviour
         }
         else if (rndQ == 8)
         {
-            imgMessage.spriteName = "wat"; ;
+            imgMessage.spriteName = "wat";
             if (rndW == 2)
             {
                 answerText = "omg";
@@ -346,7 +343,7 @@ public class MobilePhone : MonoBehaviour
         }
         else
         {
-            imgMessage.spriteName = "yolo"; ;
+            imgMessage.spriteName = "yolo";
             if (rndW == 2)
             {
                 answerText = "omgwtf";
