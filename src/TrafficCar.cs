@@ -19,7 +19,7 @@ public class TrafficCar : MonoBehaviour
         {
             // Moves 0.125 units per frame along the local back axis, so cars turned round by
             // SpawnCars travel the other way.
-            transform.Translate(-Vector3.forward / (float)(8));
+            transform.Translate(-Vector3.forward / 8);
             playerPos = player.transform.position;
             carPos = transform.position;
 
