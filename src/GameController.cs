@@ -53,7 +53,7 @@ public class GameController : MonoBehaviour
         EncryptedPlayerPrefs.keys[4] = "KEY_PLACEHOLDER_4";
         gameOverScreen.SetActive(false);
         playerPos = playerCar.transform.position;
-        SA_Singleton<UM_AdManager>.instance.Init();
+        UM_AdManager.instance.Init();
     }
 
     void Update()
@@ -91,7 +91,7 @@ public class GameController : MonoBehaviour
             if (!isAd)
             {
                 isAd = true;
-                SA_Singleton<UM_AdManager>.instance.StartInterstitialAd();
+                UM_AdManager.instance.StartInterstitialAd();
             }
         }
         else
