@@ -2,24 +2,24 @@ using UnityEngine;
 
 public class SkyDomeFollow : MonoBehaviour
 {
-    GameObject policeCar;
+    GameObject playerCar;
     Vector3 skyPos;
-    Vector3 policePos;
+    Vector3 playerPos;
 
     // Use this for initialization
     void Start()
     {
-        policeCar = GameObject.FindGameObjectWithTag("car");
+        playerCar = GameObject.FindGameObjectWithTag("car");
     }
 
     // Update is called once per frame
     void Update()
     {
         skyPos = transform.position;
-        policePos = policeCar.transform.position;
+        playerPos = playerCar.transform.position;
 
         // Keeps the dome 10 units ahead of the "car"-tagged object on z; x and y stay fixed.
-        skyPos.z = policePos.z+10;
+        skyPos.z = playerPos.z+10;
 
         transform.position = skyPos;
     }
