@@ -234,21 +234,21 @@ public class MobilePhone : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a message sprite and one of two expected replies. Example: rndQ 3 shows "omfg" and
-    /// expects "omgwtf" or "srsly".
+    /// Picks a message sprite and one of two expected replies. Example: rndMessage 3 shows "omfg"
+    /// and expects "omgwtf" or "srsly".
     /// </summary>
     void Reploy()
     {
-        // rndQ is 1 to 9, so the final else handles 9. rndW is 1 or 2, an even split.
-        int rndQ = Random.Range(1, 10);
-        int rndW = Random.Range(1, 3);
+        // rndMessage is 1 to 9, so the final else handles 9. rndReply is 1 or 2, an even split.
+        int rndMessage = Random.Range(1, 10);
+        int rndReply = Random.Range(1, 3);
 
-        if (rndQ == 1)
+        if (rndMessage == 1)
         {
             // These names must match sprites in the atlas used by imgMessage.
             imgMessage.spriteName = "haha";
 
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "lol";
             }
@@ -257,10 +257,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "rofl";
             }
         }
-        else if (rndQ == 2)
+        else if (rndMessage == 2)
         {
             imgMessage.spriteName = "lol";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "haha";
             }
@@ -269,10 +269,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "rofl";
             }
         }
-        else if (rndQ == 3)
+        else if (rndMessage == 3)
         {
             imgMessage.spriteName = "omfg";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "omgwtf";
             }
@@ -281,10 +281,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "srsly";
             }
         }
-        else if (rndQ == 4)
+        else if (rndMessage == 4)
         {
             imgMessage.spriteName = "omg";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "yolo";
             }
@@ -293,10 +293,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "wat";
             }
         }
-        else if (rndQ == 5)
+        else if (rndMessage == 5)
         {
             imgMessage.spriteName = "omgwtf";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "srsly";
             }
@@ -305,10 +305,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "yolo";
             }
         }
-        else if (rndQ == 6)
+        else if (rndMessage == 6)
         {
             imgMessage.spriteName = "rofl";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "haha";
             }
@@ -317,10 +317,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "lol";
             }
         }
-        else if (rndQ == 7)
+        else if (rndMessage == 7)
         {
             imgMessage.spriteName = "srsly";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "omfg";
             }
@@ -329,10 +329,10 @@ public class MobilePhone : MonoBehaviour
                 answerText = "omgwtf";
             }
         }
-        else if (rndQ == 8)
+        else if (rndMessage == 8)
         {
             imgMessage.spriteName = "wat";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "omg";
             }
@@ -344,7 +344,7 @@ public class MobilePhone : MonoBehaviour
         else
         {
             imgMessage.spriteName = "yolo";
-            if (rndW == 2)
+            if (rndReply == 2)
             {
                 answerText = "omgwtf";
             }
