@@ -1,24 +1,9 @@
 // A plain stand-in for the ad plug-in: there is no ad service here, so an interstitial is only a
 // line on the screen.
-public class SA_Singleton<T> where T : class, new()
+public class UM_AdManager
 {
-    static T created;
+    public static UM_AdManager instance = new UM_AdManager();
 
-    public static T instance
-    {
-        get
-        {
-            if (created == null)
-            {
-                created = new T();
-            }
-            return created;
-        }
-    }
-}
-
-public class UM_AdManager : SA_Singleton<UM_AdManager>
-{
     public void Init()
     {
     }
